@@ -64,8 +64,7 @@ namespace RalreRio._DAL
                         contagem._CodigoSetor = reader.GetInt32("codsetor");
                         contagem._Data = reader.GetDateTime("data");
                         contagem._Hora = DateTime.Parse(Convert.ToDateTime(reader["hora"].ToString()).TimeOfDay.ToString());
-                        // A NULL device name throws, even though the insert accepts NULL.
-                        contagem._Mac = reader.GetString("nome_dispositivo");
+                        contagem._Mac = reader["nome_dispositivo"].ToString();
                         contagem._Quantidade = reader.GetDouble("qtd");
                     }
 

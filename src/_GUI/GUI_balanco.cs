@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlServerCe;
 
-using ObleVel.PocketPC;
-
 using RalreRio._Modelos;
 using RalreRio._DAL;
 
@@ -230,12 +228,12 @@ namespace RalreRio._GUI
             // The controls must exist before the store is created or any handler can run.
             this.InitializeComponent();
             this.balanco = new DAL_Balanco_SQLCE();            
+            this.Inicializa();
         }
 
         #region "::metodos::"
         /// <summary>
-        /// Not called from the constructor, so these settings and the history columns only take
-        /// effect where it is invoked.
+        /// Start state, set by the constructor: prompt, quantity entry off and the history columns.
         /// </summary>
         void Inicializa()
         { 
@@ -339,9 +337,10 @@ namespace RalreRio._GUI
                 }
                 
                 this.setMensagem(lstContagem[0]._Descricao, this.lblDescricao);
-                // The barcode shown in lblMsg is read back by btnAdicionar_Click as the code to
-                // store, so this message must stay unchanged until Adicionar is used.
+                // The barcode is shown in lblMsg and kept in its Tag, which btnAdicionar_Click
+                // reads as the code to store, whatever message lblMsg shows meanwhile.
                 this.setMensagem(lstContagem[0]._CodigoBarra, this.lblMsg);
+                this.lblMsg.Tag = lstContagem[0]._CodigoBarra;
 
                 lstHistorico.Items.Clear();
                 // Clear on a ListView also removes the columns, so they are rebuilt here.
@@ -390,8 +389,8 @@ namespace RalreRio._GUI
             else
             {
                 clsContagemBalanco contagem = new clsContagemBalanco();
-                // Takes the barcode from the message label that the lookup filled in.
-                contagem._CodigoBarra = lblMsg.Text.Trim();
+                // Takes the barcode that the lookup kept in the message label's Tag.
+                contagem._CodigoBarra = lblMsg.Tag.ToString().Trim();
                 contagem._Descricao = lblDescricao.Text;
                 // Format and parse keep only the date part; DateTime.Now.Date gives the same
                 // value.
