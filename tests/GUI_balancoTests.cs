@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using RalreRio._GUI;
 using Xunit;
@@ -110,18 +112,30 @@ namespace RalreRio.Tests
         }
 
         [Fact]
-        public void Adicionar_after_an_empty_quantity_stores_under_the_barcode()
+        public void Adicionar_after_an_invalid_quantity_stores_under_the_barcode_on_a_portuguese_device()
         {
-            string codigo = Db.NewItem("FEIJAO");
-            Localizar(codigo);
+            CultureInfo antes = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                string codigo = Db.NewItem("FEIJAO");
+                Localizar(codigo);
 
-            Adicionar("");
-            Assert.Equal("Quantidade inválida", Get<Label>("lblMsg").Text);
-            Assert.Equal("", Db.Contagens(codigo));
+                foreach (string qtd in new[] { "", "." })
+                {
+                    Adicionar(qtd);
+                    Assert.Equal("Quantidade inválida", Get<Label>("lblMsg").Text);
+                }
+                Assert.Equal("", Db.Contagens(codigo));
 
-            Adicionar("3");
-            Assert.StartsWith("0|3|", Db.Contagens(codigo));
-            Assert.Equal("Quantidade: 3 inseridas(os) de FEIJAO", Get<Label>("lblMsg").Text);
+                Adicionar("2.5");
+                Assert.StartsWith("0|2.5|", Db.Contagens(codigo));
+                Assert.Equal("Quantidade: 2,5 inseridas(os) de FEIJAO", Get<Label>("lblMsg").Text);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = antes;
+            }
         }
 
         [Fact]

@@ -42,7 +42,6 @@ namespace RalreRio._DAL
             {
                 MySqlDataReader reader;                
 
-                // Same query text as the SQL Server Compact store.
                 string strquery = "SELECT it1.codigobarra, it1.descricao, ct1.qtd, DATE_FORMAT(ct1.data,'%Y/%m/%d') as data, TIME(ct1.hora) as hora, ct1.nome_dispositivo, ct1.codsetor FROM itens as it1 LEFT JOIN contagem as ct1 ON it1.codigobarra = ct1.codigobarra WHERE it1.codigobarra=@codigobarra;";
 
                 MySqlCommand cmd = new MySqlCommand(strquery, Conn);

@@ -38,9 +38,9 @@ namespace RalreRio._DAL
             {
                 SqlCeDataReader reader;                
 
-                // The query uses MySQL functions DATE_FORMAT and TIME, so it has to run on an
-                // engine that accepts them.
-                string strquery = "SELECT it1.codigobarra, it1.descricao, ct1.qtd, DATE_FORMAT(ct1.data,'%Y/%m/%d') as data, TIME(ct1.hora) as hora, ct1.nome_dispositivo, ct1.codsetor FROM itens as it1 LEFT JOIN contagem as ct1 ON it1.codigobarra = ct1.codigobarra WHERE it1.codigobarra=@codigobarra;";
+                // Plain columns, as SQL Server Compact has no DATE_FORMAT or TIME; the loop below
+                // parses their text.
+                string strquery = "SELECT it1.codigobarra, it1.descricao, ct1.qtd, ct1.data, ct1.hora, ct1.nome_dispositivo, ct1.codsetor FROM itens as it1 LEFT JOIN contagem as ct1 ON it1.codigobarra = ct1.codigobarra WHERE it1.codigobarra=@codigobarra;";
 
                 SqlCeCommand cmd = new SqlCeCommand(strquery, Conn);
                 cmd.Parameters.AddWithValue("@codigobarra", codigobarras);

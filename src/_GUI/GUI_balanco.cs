@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Globalization;
 
 using System.Data.Common;
 using System.Data.SqlServerCe;
@@ -309,7 +310,7 @@ namespace RalreRio._GUI
             lblMsg.Text = "Aguarde...";
             try
             {
-                Cursor.Current = Cursors.Default;
+                Cursor.Current = Cursors.WaitCursor;
                 List<clsContagemBalanco> lstContagem;
 
                 doLimpaListbox(lstHistorico);
@@ -381,7 +382,10 @@ namespace RalreRio._GUI
 
         void btnAdicionar_Click(object sender, System.EventArgs e)
         {
-            if (txtQtd.Text.Equals(string.Empty))
+            // The box takes '.' as the decimal point whatever the device's culture; an empty or
+            // unreadable quantity such as "." is refused.
+            double qtd;
+            if (!double.TryParse(txtQtd.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out qtd))
             {
                 this.setMensagem("Quantidade inválida", lblMsg);
                 this.SetFocus(this.txtQtd);
@@ -399,7 +403,7 @@ namespace RalreRio._GUI
                 // part is stored.
                 contagem._Hora = DateTime.Parse(DateTime.Now.ToString("HH:mm:ss"));
                 contagem._Mac = ObleVel.Modelos.cls_uteis.GetOemInfo();
-                contagem._Quantidade = Convert.ToDouble(txtQtd.Text);
+                contagem._Quantidade = qtd;
             
                 try
                 {
