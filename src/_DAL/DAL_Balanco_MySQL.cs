@@ -12,7 +12,7 @@ using ObleVel.DAL;
 namespace RalreRio._DAL
 {
     /// <summary>
-    /// MySQL version of the count store; same query and insert as the SQL Server Compact store.
+    /// MySQL version of the count store; same insert as the SQL Server Compact store.
     /// </summary>
     public class DAL_Balanco_MySQL : IBalanco
     {
